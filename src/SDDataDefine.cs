@@ -6,8 +6,6 @@ using System.Collections;
 using System.Dynamic;
 using System.Windows.Forms;
 
-using NTwain;
-using NTwain.Data;
 
 
 

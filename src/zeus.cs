@@ -207,7 +207,7 @@ namespace zeus
                 
             // Pixels outside the drawn rectangle stay transparent, because this
             // premultiplied-alpha bitmap starts out cleared.
-            Bitmap thumbNail = new Bitmap(imgWidth, imgHeight, PixelFormat.Format64bppPArgb);
+            Bitmap thumbNail = new Bitmap(imgWidth, imgHeight, PixelFormat.Format32bppPArgb);
             try
             {
                 Graphics g = Graphics.FromImage(thumbNail);
