@@ -55,7 +55,7 @@ namespace zeus.Tests
         [Fact]
         public void NecessaryDllsCheckLooksBesideExecutable()
         {
-            string dll = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Installed).Assembly.CodeBase).LocalPath), "MiiAPAPI.dll");
+            string dll = Path.Combine(Path.GetDirectoryName(Installed.Executable), "MiiAPAPI.dll");
             Assert.Equal(Message, Check("CheckNecessaryDlls"));
             File.WriteAllText(dll, String.Empty);
             try

@@ -18,6 +18,7 @@ namespace zeus.Tests
     {
         public const string ZeusKey = @"Software\Torviza\MiBio Fluo";
         public static readonly string InstallPath = NewFolder();
+        public static readonly string Executable = new Uri(typeof(Installed).Assembly.CodeBase).LocalPath;
 
         public Installed()
         {
@@ -46,7 +47,7 @@ namespace zeus.Tests
         /// </summary>
         public static string Run(params string[] args)
         {
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + new Uri(typeof(Installed).Assembly.CodeBase).LocalPath + "\" " +
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Executable + "\" " +
                 String.Join(" ", args.Select(a => "\"" + a + "\"")));
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
