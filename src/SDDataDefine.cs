@@ -211,7 +211,7 @@ namespace zeus
     [StructLayout(LayoutKind.Sequential, Pack = 2, CharSet = CharSet.Unicode)]
     public struct SD_StainProfile
     {
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
         public byte[] szName;
         public int nValue;
 

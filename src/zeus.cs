@@ -410,9 +410,10 @@ namespace zeus
         /// </summary>
         public static Object GetButtonScanFunctionStrcut(BinaryReader br, int sizeOfBytes, FunctionTypes type)
         {
-            // If the stream ends early, fewer bytes are returned, and the buffer is sized to what
-            // was actually read.
+            // If the stream ends early, fewer bytes are returned; the block is filled up with zeros
+            // so that the struct is never copied from past the end of the buffer.
             byte[] stBytes = br.ReadBytes( sizeOfBytes );
+            Array.Resize(ref stBytes, sizeOfBytes);
             IntPtr stPtr = Marshal.AllocHGlobal(stBytes.Length);
             Marshal.Copy(stBytes, 0, stPtr, stBytes.Length);
             Object ofLists = null;

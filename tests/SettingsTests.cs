@@ -39,6 +39,7 @@ namespace zeus.Tests
         public void EachSettingSizeIsItsRecordSize()
         {
             Assert.Equal(Marshal.SizeOf(typeof(SD_SettingHeader)), MDUtilities.SettingHeaderSize);
+            Assert.Equal(660, Marshal.SizeOf(typeof(SD_StainProfile)));
             foreach (Tuple<FunctionTypes, int, Type> block in Blocks())
             {
                 Assert.Equal(Marshal.SizeOf(block.Item3), block.Item2);
@@ -64,6 +65,23 @@ namespace zeus.Tests
                 BinaryReader reader = new BinaryReader(new MemoryStream(written[0].Concat(written[1]).ToArray()));
                 Assert.Equal(written[0], ToBytes(MDUtilities.GetButtonScanFunctionStrcut(reader, block.Item2, block.Item1)));
                 Assert.Equal(written[1], ToBytes(MDUtilities.GetButtonScanFunctionStrcut(reader, block.Item2, block.Item1)));
+            }
+        }
+
+        [Fact]
+        public void BlockCutShortReadsItsMissingTailAsZero()
+        {
+            // The native heap last held a block of 0xFF of the same size, which a read past the
+            // bytes that the stream gave would pick up.
+            byte[] full = Enumerable.Repeat((byte)0xFF, MDUtilities.ScanToSettingSize).ToArray();
+            for (int n = 0; n < 10; n++)
+            {
+                IntPtr used = Marshal.AllocHGlobal(full.Length);
+                Marshal.Copy(full, 0, used, full.Length);
+                Marshal.FreeHGlobal(used);
+                BinaryReader reader = new BinaryReader(new MemoryStream(new byte[full.Length - 2]));
+                SD_ScanToSetting record = (SD_ScanToSetting)MDUtilities.GetButtonScanFunctionStrcut(reader, full.Length, FunctionTypes.ScanTo);
+                Assert.Equal(new byte[26], record.nReserved);
             }
         }
 
