@@ -6,10 +6,6 @@ using System.Collections;
 using System.Dynamic;
 using System.Windows.Forms;
 
-
-
-
-
 namespace zeus
 {
     /// <summary>
