@@ -107,13 +107,13 @@ namespace zeus
         /// Returns true when the folder already exists or was created. Any exception, such as a bad
         /// path or denied access, gives false and is never thrown.
         /// </summary>
-        public static bool CheckAndCreateDirectory(string str)
+        public static bool CheckAndCreateDirectory(string dirPath)
         {
             try
             {
-                if (!Directory.Exists(str))
+                if (!Directory.Exists(dirPath))
                 {
-                    Directory.CreateDirectory(str);
+                    Directory.CreateDirectory(dirPath);
                     return true;
                 }
                 else
@@ -123,7 +123,7 @@ namespace zeus
             }
             catch
             {
-                Console.WriteLine("Failed to create " + str + " directory...");
+                Console.WriteLine("Failed to create " + dirPath + " directory...");
                 return false;
             }
         }
@@ -339,9 +339,9 @@ namespace zeus
         /// </summary>
         public static void CheckDotNetFramework4ClientProfile()
         {
-            RegistryKey dotNetKey = Registry.LocalMachine.OpenSubKey(dotNetFramework4Client);
-            RegistryKey dotNetKey2 = Registry.LocalMachine.OpenSubKey(dotNetFramework4Full);
-            if ( dotNetKey == null && dotNetKey2 == null )
+            RegistryKey clientKey = Registry.LocalMachine.OpenSubKey(dotNetFramework4Client);
+            RegistryKey fullKey = Registry.LocalMachine.OpenSubKey(dotNetFramework4Full);
+            if ( clientKey == null && fullKey == null )
             {
                 System.Windows.Forms.Form form = new System.Windows.Forms.Form();
                 form.Text = twainAPName;
@@ -373,15 +373,15 @@ namespace zeus
                 form.Controls.Add(linkLabel);
                 form.Width = lb.Width + 24;
 
-                System.Windows.Forms.Button closeButton = new System.Windows.Forms.Button();
-                closeButton.Text = MDLocalize.GetString("Utilities_OK");
-                closeButton.Location = new Point(form.Width / 2 - closeButton.Width / 2, linkLabel.Bottom + 24);
-                closeButton.Click += new EventHandler(okButton_Click);
-                form.Controls.Add(closeButton);
+                System.Windows.Forms.Button okButton = new System.Windows.Forms.Button();
+                okButton.Text = MDLocalize.GetString("Utilities_OK");
+                okButton.Location = new Point(form.Width / 2 - okButton.Width / 2, linkLabel.Bottom + 24);
+                okButton.Click += new EventHandler(okButton_Click);
+                form.Controls.Add(okButton);
 
                 // The form's height is set last, after the button's position depends on the link's
                 // Bottom.
-                form.Height = closeButton.Bottom + 24;
+                form.Height = okButton.Bottom + 24;
                 form.ShowDialog();
 
                 // Closing the dialog with the window frame also ends up here, so the app never
@@ -416,44 +416,44 @@ namespace zeus
             Array.Resize(ref stBytes, sizeOfBytes);
             IntPtr stPtr = Marshal.AllocHGlobal(stBytes.Length);
             Marshal.Copy(stBytes, 0, stPtr, stBytes.Length);
-            Object ofLists = null;
+            Object setting = null;
 
             switch (type)
             {
                 case FunctionTypes.ScanTo:
                 {
-                    ofLists = Marshal.PtrToStructure(stPtr, typeof(SD_ScanToSetting));
+                    setting = Marshal.PtrToStructure(stPtr, typeof(SD_ScanToSetting));
                     break;
                 }
                 case FunctionTypes.Copy:
                 {
-                    ofLists = Marshal.PtrToStructure(stPtr, typeof(SD_CopySetting));
+                    setting = Marshal.PtrToStructure(stPtr, typeof(SD_CopySetting));
                     break;
                 }
                 case FunctionTypes.Email:
                 {
-                    ofLists = Marshal.PtrToStructure(stPtr, typeof(SD_EmailSetting));
+                    setting = Marshal.PtrToStructure(stPtr, typeof(SD_EmailSetting));
                     break;
                 }
                 case FunctionTypes.OCR:
                 {
-                    ofLists = Marshal.PtrToStructure(stPtr, typeof(SD_OCRSetting));
+                    setting = Marshal.PtrToStructure(stPtr, typeof(SD_OCRSetting));
                     break;
                 }
                 case FunctionTypes.IDCardIdentify:
                 {
-                    ofLists = Marshal.PtrToStructure(stPtr, typeof(SD_IDCardIdentifySetting));
+                    setting = Marshal.PtrToStructure(stPtr, typeof(SD_IDCardIdentifySetting));
                     break;
                 }
                 case FunctionTypes.CardScan:
                 {
-                    ofLists = Marshal.PtrToStructure(stPtr, typeof(SD_CardScanSetting));
+                    setting = Marshal.PtrToStructure(stPtr, typeof(SD_CardScanSetting));
                     break;
                 }
             }
 
             Marshal.FreeHGlobal(stPtr);
-            return ofLists;
+            return setting;
         }
 
         /// <summary>
