@@ -149,36 +149,33 @@ namespace zeus
                 height = imgHeight > previewSize ? previewSize : imgHeight;
             }
 
-            int tmpWidth = width;
-            int tmpHeight = height;
             // Square images keep the clamped size unchanged. Only the longer side keeps the limit,
             // and the shorter side is scaled from it.
             if (imgWidth > imgHeight)
             {
-                tmpHeight = (int)(((float)imgHeight / (float)imgWidth) * tmpWidth);
+                height = (int)((float)imgHeight / imgWidth * width);
             }
             else if (imgWidth < imgHeight)
             {
-                tmpWidth = (int)(((float)imgWidth / (float)imgHeight) * tmpHeight);
+                width = (int)((float)imgWidth / imgHeight * height);
             }
             // For thumbnails, the short side is kept at 95 or more, even if the long side then
             // goes past thumbNailSize.
-            if (isThumbnail == true)
+            if (isThumbnail)
             {
-                if (tmpHeight < 95)
+                if (height < 95)
                 {
-                    tmpHeight = 95;
-                    tmpWidth = imgWidth * 95 / imgHeight;
+                    height = 95;
+                    width = imgWidth * 95 / imgHeight;
                 }
-                if (tmpWidth < 95)
+                if (width < 95)
                 {
-                    tmpWidth = 95;
-                    tmpHeight = imgHeight * 95 / imgWidth;
+                    width = 95;
+                    height = imgHeight * 95 / imgWidth;
                 }
             }
 
-            Point pt = new Point(tmpWidth, tmpHeight);
-            return pt;
+            return new Point(width, height);
         }
 
         /// <summary>
@@ -217,11 +214,11 @@ namespace zeus
 
                 if (bmp.Width > bmp.Height)
                 {
-                    height = (int)(((float)bmp.Height / (float)bmp.Width) * width);
+                    height = (int)((float)bmp.Height / bmp.Width * width);
                 }
                 else if (bmp.Width < bmp.Height)
                 {
-                    width = (int)(((float)bmp.Width / (float)bmp.Height) * height);
+                    width = (int)((float)bmp.Width / bmp.Height * height);
                 }
 
                 // Centres the scaled image. Integer halves can leave a one-pixel uneven border.
@@ -267,10 +264,9 @@ namespace zeus
         /// </summary>
         public static bool CheckAppRunningStatus()
         {
-            Process current = Process.GetCurrentProcess();
             if (IsProcessOpen(twainAPName))
             {
-                if(Process.GetProcessesByName(current.ProcessName).Length > 1)
+                if(Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
                     return true;
                 else
                     return false;
@@ -314,8 +310,7 @@ namespace zeus
                     // compares as unequal, so the app exits.
                     if (OCREngineVersion.CompareTo(regVersion) != 0)
                     {
-                        string str = String.Format(MDLocalize.GetString("Msg_OCREngineVersionNotMatch"), OCREngineVersion);
-                        MessageBox.Show(str, twainAPName);
+                        MessageBox.Show(String.Format(MDLocalize.GetString("Msg_OCREngineVersionNotMatch"), OCREngineVersion), twainAPName);
                         System.Environment.Exit(0);
                     }
                     bDIOCRInstalled = true;
@@ -588,8 +583,7 @@ namespace zeus
         public static bool CheckHDDAvailableFreeSpace(string filePath)
         {
             //to make sure that have 100 MB space left after save image
-            DriveInfo[] drives = DriveInfo.GetDrives();
-            foreach (DriveInfo drive in drives)
+            foreach (DriveInfo drive in DriveInfo.GetDrives())
             {
                 // Compares root strings exactly, such as "C:\". A relative path or a root in
                 // different letter case matches no drive, and the method returns false.
