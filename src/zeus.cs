@@ -503,7 +503,7 @@ namespace zeus
                 case CLOUD_TYPE.DROPBOX:
                     {
                         cloudDBPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Dropbox\\host.db");
-                        bInstalled = File.Exists(cloudDBPath) ? true : false;
+                        bInstalled = File.Exists(cloudDBPath);
                         break;
                     }
                 case CLOUD_TYPE.GOOGLEDRIVE:
@@ -513,7 +513,7 @@ namespace zeus
                         cloudDBPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Google\\Drive\\user_default\\sync_config.db");
                         if (!File.Exists(cloudDBPath))
                             cloudDBPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Google\\Drive\\sync_config.db");
-                        bInstalled = File.Exists(cloudDBPath) ? true : false;
+                        bInstalled = File.Exists(cloudDBPath);
                         break;
                     }
                 case CLOUD_TYPE.ONEDRIVE:
@@ -527,18 +527,14 @@ namespace zeus
                         {
                             if (oneDriveRegistryKey.GetValue("UserFolder") != null)
                             {
-                                string odLocation = oneDriveRegistryKey.GetValue("UserFolder").ToString();
-                                if (odLocation != null)
-                                    bInstalled = true;
+                                bInstalled = true;
                             }
                             else
                             {
                                 oneDriveRegistryKey = Registry.CurrentUser.OpenSubKey(oneDriveWin81RegistryKey);
                                 if (oneDriveRegistryKey != null && oneDriveRegistryKey.GetValue("UserFolder") != null)
                                 {
-                                    string odLocation = oneDriveRegistryKey.GetValue("UserFolder").ToString();
-                                    if (odLocation != null)
-                                        bInstalled = true;
+                                    bInstalled = true;
                                 }
                             }
                         }
@@ -547,9 +543,7 @@ namespace zeus
                             oneDriveRegistryKey = Registry.CurrentUser.OpenSubKey(oneDriveWin81RegistryKey);
                             if (oneDriveRegistryKey != null && oneDriveRegistryKey.GetValue("UserFolder") != null)
                             {
-                                string odLocation = oneDriveRegistryKey.GetValue("UserFolder").ToString();
-                                if (odLocation != null)
-                                    bInstalled = true;
+                                bInstalled = true;
                             }
                         }
                         break;
@@ -591,7 +585,7 @@ namespace zeus
                 {
                     // This is a strict "greater than", so exactly the required number of free
                     // bytes still returns false.
-                    return drive.AvailableFreeSpace > fileSizeToCheck + 1 * 1024 * 1024 * 100 ? true : false;
+                    return drive.AvailableFreeSpace > fileSizeToCheck + 1024 * 1024 * 100;
                 }
             }
 
