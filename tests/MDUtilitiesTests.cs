@@ -10,7 +10,8 @@ using Xunit;
 namespace zeus.Tests
 {
     /// <summary>
-    /// The checks and helpers of MDUtilities that return to their caller, and the rules they rest on.
+    /// The checks and helpers of MDUtilities that return to their caller, and the rules they rest
+    /// on.
     /// </summary>
     [Collection("Installed")]
     public class MDUtilitiesTests
